@@ -1411,6 +1411,20 @@ namespace ItakatuBello
 			return s;
 		}
 
+		//Excelの初期化　ブックを開き、シート"Sheet1"を取得する
+		public void ExcelAutomation_G_Init()
+		{
+			ExcelVersion12_Flag = ExcelVersionNumber >= 12;	//Excel2007以降は.xlsx
+			string fileName = ExcelVersion12_Flag ? ItalianoXlsx : ItalianoXls;
+			workbookPath_G = File.Exists(Path_Current + fileName) ? Path_Current + fileName : Path_Italiano + fileName;
+
+			excelApp_G = new Microsoft.Office.Interop.Excel.Application();
+			excelWorkbook_G = excelApp_G.Workbooks.Open(workbookPath_G);
+			excelSheets_G = excelWorkbook_G.Worksheets;
+			currentSheet_G = "Sheet1";
+			excelWorksheet_G = (Worksheet)excelSheets_G[currentSheet_G];
+		}
+
 		//Excelの終了処理
 		public void ExcelAutomation_G_Dispose()
 		{
@@ -1437,6 +1451,17 @@ namespace ItakatuBello
 			{
 				return "";
 			}
+		}
+
+		//	Excelファイルの指定シートのX列、Y行のセルの文字列を取得する
+		public string ExcelAutomation_GetCellValue(string SheetName, int X, int Y)
+		{
+			Worksheet sheet = (Worksheet)excelSheets_G[SheetName];
+			if (sheet.Cells[Y, X] is Range range && range.Cells.Value2 != null)
+			{
+				return range.Cells.Value2.ToString();
+			}
+			return "";
 		}
 
 		//ExcelファイルのSheet"Sheet1"の1行目、X1列からX2列のセルの値を取得する
