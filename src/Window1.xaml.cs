@@ -358,7 +358,7 @@ namespace ItakatuBello
 			if (myListView != null)
 			{
 				DataPr myData = (DataPr)myListView.SelectedItem;
-				myDataPr myList = (myDataPr)lvIndicativo1.ItemsSource;
+				myDataPr myList = (myDataPr)myListView.ItemsSource;
 				System.ComponentModel.ICollectionView myListViewV = System.Windows.Data.CollectionViewSource.GetDefaultView(myList);
 
 				if (myData != null)
@@ -383,7 +383,7 @@ namespace ItakatuBello
 		private void TabCont_HeaderClickedHandler(object sender, RoutedEventArgs e)
 		{
 			GridViewColumnHeader headerClicked = e.OriginalSource as GridViewColumnHeader;
-			myDataPr myList = (myDataPr)lvIndicativo1.ItemsSource;
+			myDataPr myList = (myDataPr)((System.Windows.Controls.ListView)TabCont.SelectedContent).ItemsSource;
 			System.ComponentModel.ICollectionView myListViewV = System.Windows.Data.CollectionViewSource.GetDefaultView(myList);
 			
 			if (headerClicked != null)
