@@ -983,7 +983,7 @@ namespace ItakatuBello
 			{
 				rowXInt = getRandom(1, InfRev.Count - 1);
 				Wloop++;
-			} while (!bConj[rowXInt] && Wloop < int.MaxValue);
+			} while (!bConj[rowXInt] && Wloop < int.MaxValue && Array.IndexOf(bConj, true) >= 0);
 			
 			rowXInt = rowXInt + 2;
 
