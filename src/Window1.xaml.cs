@@ -1347,9 +1347,19 @@ namespace ItakatuBello
 		private static void ResponseCallback(IAsyncResult ar)
 		{
 			webreq = (HttpWebRequest)ar.AsyncState;
-			var webres = (HttpWebResponse)webreq.EndGetResponse(ar);
-			st = webres.GetResponseStream();
-			st.BeginRead(bufferData, 0, bufferData.Length, new AsyncCallback(ReadCallback), st);
+			try
+			{
+				var webres = (HttpWebResponse)webreq.EndGetResponse(ar);
+				st = webres.GetResponseStream();
+				st.BeginRead(bufferData, 0, bufferData.Length, new AsyncCallback(ReadCallback), st);
+			}
+			catch (WebException ex)
+			{
+				//取得できなかった動詞は飛ばして次の動詞へ進める
+				if (ex.Response != null) { ex.Response.Close(); }
+				NumberFrom++;
+				Flag = true;
+			}
 		}
 
 		//受信データを読み進め、終わったらファイルに書き出す
