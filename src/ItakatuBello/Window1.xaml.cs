@@ -352,7 +352,7 @@ namespace ItakatuBello
 
 
 		// SelectionChanged時に選択行のチェック状態を反転する関数
-		private void lvIndicativo1_SelectionChanged(object sender, System.Windows.RoutedEventArgs e)
+		private void TabCont_SelectionChanged(object sender, System.Windows.RoutedEventArgs e)
 		{
 			var myListView = e.Source as System.Windows.Controls.ListView;
 			if (myListView != null)
@@ -620,13 +620,13 @@ namespace ItakatuBello
 
 		}
 
-		//Windows 上でのアンロードイベント
-		private void Window1_Unloaded(object sender, EventArgs eventArgs)
+		//Windows 上でのクローズイベント
+		private void Window1_Closed(object sender, EventArgs eventArgs)
 		{
 			ExcelAutomation_G_Dispose();
 		}
 		
-		public void label0_MouseDoubleClick(object sender, EventArgs eventArgs)
+		public void label0_MouseRightButtonDown(object sender, EventArgs eventArgs)
 		{
 			string[] Infinitos = new string[InfRev.Count];
 			for (int yL = 0; yL < InfRev.Count-1; ++yL)
