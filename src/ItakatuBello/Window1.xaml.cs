@@ -695,7 +695,6 @@ namespace ItakatuBello
 		private void Indicativo1_LostFocus(object sender, EventArgs eventArgs)	// XAMLクライアントでのLostFocusイベント実装
 		{
 			var mydP = (myDataPr)lvIndicativo1.ItemsSource;
-			var myListViewV = System.Windows.Data.CollectionViewSource.GetDefaultView(mydP);
 
 			for (int i = 0; i < mydP.Count; ++i)
 			{
@@ -750,7 +749,6 @@ namespace ItakatuBello
 		private void Indicativo2_LostFocus(object sender, EventArgs eventArgs)
 		{
 			var mydP = (myDataPr)lvIndicativo2.ItemsSource;
-			var myListViewV = System.Windows.Data.CollectionViewSource.GetDefaultView(mydP);
 
 			for (int i = 0; i < mydP.Count; ++i)
 			{
@@ -804,7 +802,6 @@ namespace ItakatuBello
 		private void Congiuntivo_LostFocus(object sender, EventArgs eventArgs)
 		{
 			var mydP = (myDataPr)lvCongiuntivo.ItemsSource;
-			var myListViewV = System.Windows.Data.CollectionViewSource.GetDefaultView(mydP);
 
 			for (int i = 0; i < mydP.Count; ++i)
 			{
@@ -864,7 +861,6 @@ namespace ItakatuBello
 		private void Imperativo_LostFocus(object sender, EventArgs eventArgs)
 		{
 			var mydP = (myDataPr)lvImperativo.ItemsSource;
-			var myListViewV = System.Windows.Data.CollectionViewSource.GetDefaultView(mydP);
 
 			for (int i = 0; i < mydP.Count; ++i)
 			{
@@ -1702,10 +1698,8 @@ namespace ItakatuBello
 			{
 				Conjs[0] = ExcelAutomation_GetCellValue_G(1, 1) + " " + ExcelAutomation_GetCellValue_G(Question_NumX, 1);
 				
-				object[,] title = new string[InfRev.Count, 2];
-				object[,] ans = new string[InfRev.Count, 2];
-				title = ExcelAutomation_GetColumnValue_G(1, 3, InfRev.Count+1);
-				ans = ExcelAutomation_GetColumnValue_G(Question_NumX, 3, InfRev.Count+1);
+				object[,] title = ExcelAutomation_GetColumnValue_G(1, 3, InfRev.Count+1);
+				object[,] ans = ExcelAutomation_GetColumnValue_G(Question_NumX, 3, InfRev.Count+1);
 				
 				for(int i = 1; i < title.Length+1; ++i)
 				{
@@ -1716,10 +1710,8 @@ namespace ItakatuBello
 			{
 				Conjs[0] = ExcelAutomation_GetCellValue_G(2, 1) + " " + ExcelAutomation_GetCellValue_G(Question_NumX, 1);
 				
-				object[,] title = new string[InfRev.Count, 2];
-				object[,] ans = new string[InfRev.Count, 2];
-				title = ExcelAutomation_GetColumnValue_G(2, 3, InfRev.Count+1);
-				ans = ExcelAutomation_GetColumnValue_G(Question_NumX, 3, InfRev.Count+1);
+				object[,] title = ExcelAutomation_GetColumnValue_G(2, 3, InfRev.Count+1);
+				object[,] ans = ExcelAutomation_GetColumnValue_G(Question_NumX, 3, InfRev.Count+1);
 				
 				for(int i = 1; i < title.Length+1; ++i)
 				{
@@ -1761,8 +1753,7 @@ namespace ItakatuBello
 			System.Windows.Controls.ComboBox myComboBox = (System.Windows.Controls.ComboBox)sender;
 			COLUMNMAX = excelWorksheet_G.Columns.EntireColumn.Count - 1;
 
-			object[,] Row_s = new string[2, COLUMNMAX];
-			Row_s = ExcelAutomation_GetRowValue_G(3, COLUMNMAX + 1, 1);
+			object[,] Row_s = ExcelAutomation_GetRowValue_G(3, COLUMNMAX + 1, 1);
 			InfinitoRow_s = new string[COLUMNMAX];
 
 			int i = 1;
@@ -1894,7 +1885,7 @@ namespace ItakatuBello
 			}
 			else
 			{
-				int retT = int.TryParse(excelVer.Split('.')[0], out i) ? i : 0;
+				int.TryParse(excelVer.Split('.')[0], out i);
 			}
 			return i;
 		}
