@@ -282,7 +282,7 @@ namespace ItakatuBello
 
 		private void bInit()	//初期表示時に直・接・命法のチェックボックスを　（直現・接現・直半・接半・命・の　を）チェック状態にする。
 		{
-			for (int i = 0; i < 15; ++i)
+			for (int i = 0; i < ConjBase.Length; ++i)
 			{
 				if (0 <= i && i <= 3 || 8 <= i && i <= 9 || i == 12 || i == 14) //現在,半過去,遠過去,未来, 接続法現在、接続法半過去、条件法現在、命令法
 				{
