@@ -956,7 +956,7 @@ namespace ItakatuBello
 		private void Question_G()
 		{
 			int rowXInt;
-			int[] NumberFromTo = new int[2];
+			int[] NumberFromTo;
 			int yL = 3;
 			string xR;
 			int xL = 1;
@@ -1373,7 +1373,6 @@ namespace ItakatuBello
 			}
 			else
 			{
-				Encoding enc = Encoding.GetEncoding(51932);	//EUC-JPコードページ
 				WriteFile(requestData);
 				st.Close();
 				requestData.Dispose();
