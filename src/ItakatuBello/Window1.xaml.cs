@@ -581,8 +581,8 @@ namespace ItakatuBello
 			{
 				ContentPresenter myContentPresenter = (ContentPresenter)myCheck.TemplatedParent;
 				DataPr myData = (DataPr)myContentPresenter.Content;
-				myDataPr myListView = (myDataPr)lvIndicativo1.ItemsSource;
-				System.ComponentModel.ICollectionView myListViewV = System.Windows.Data.CollectionViewSource.GetDefaultView(myListView);
+				myDataPr myList = (myDataPr)lvIndicativo1.ItemsSource;
+				System.ComponentModel.ICollectionView myListViewV = System.Windows.Data.CollectionViewSource.GetDefaultView(myList);
 				
 				myListViewV.MoveCurrentTo(myData);
 				DataPr myCurrent = (DataPr)myListViewV.CurrentItem;
@@ -601,8 +601,8 @@ namespace ItakatuBello
 			{
 				ContentPresenter myContentPresenter = (ContentPresenter)myCheck.TemplatedParent;
 				DataPr myData = (DataPr)myContentPresenter.Content;
-				myDataPr myListView = (myDataPr)lvIndicativo1.ItemsSource;
-				System.ComponentModel.ICollectionView myListViewV = System.Windows.Data.CollectionViewSource.GetDefaultView(myListView);
+				myDataPr myList = (myDataPr)lvIndicativo1.ItemsSource;
+				System.ComponentModel.ICollectionView myListViewV = System.Windows.Data.CollectionViewSource.GetDefaultView(myList);
 				
 				myListViewV.MoveCurrentTo(myData);
 				DataPr myCurrent = (DataPr)myListViewV.CurrentItem;
