@@ -1792,11 +1792,11 @@ namespace ItakatuBello
 		{
 			//入力値の検証　ここから
 			TextBox myTextBox = (TextBox)sender;
-			int oldTextInt;
-			if (!int.TryParse(myTextBox.Text, out oldTextInt))
+			int textBox_int;
+			if (!int.TryParse(myTextBox.Text, out textBox_int))
 			{
 				if (myTextBox.Text == "") {
-					oldTextInt = 1;
+					textBox_int = 1;
 				}
 				else
 				{
@@ -1804,7 +1804,7 @@ namespace ItakatuBello
 					return;
 				}
 			}
-			if (oldTextInt < 1 || COLUMNMAX - 1 < oldTextInt)
+			if (textBox_int < 1 || COLUMNMAX - 1 < textBox_int)
 			{
 				if (bJaponese)
 				{
@@ -1814,7 +1814,7 @@ namespace ItakatuBello
 				{
 					MessageBox.Show("The input number is wrong.\nThe range from 1 to " + (COLUMNMAX - 1) + " is permitted.", " ", mbB, mbI, mbR, mbO);
 				}
-				if (oldTextInt == 0)
+				if (textBox_int == 0)
 				{
 					myTextBox.Text = "1";
 				}
@@ -1836,7 +1836,7 @@ namespace ItakatuBello
 					WordNumFrom_comboBox.Items.RemoveAt(0);
 				}
 
-				for (int i = 0; i < oldTextInt; ++i)
+				for (int i = 0; i < textBox_int; ++i)
 				{
 					WordNumFrom_comboBox.Items.Add(InfinitoRow_s[i]);
 					WordNumTo_comboBox.Items.Add(InfinitoRow_s[i]);
