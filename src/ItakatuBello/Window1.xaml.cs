@@ -1192,25 +1192,23 @@ namespace ItakatuBello
 			{
 				return false;
 			}
-			StringReader reader = new StringReader(readText);
-			string readText_2 = reader.ReadToEnd();
 			Match m1 = null;
 			Match m2 = null;
 			Match m3 = null;
 
 			//ファイルの検索
-			MatchCollection mc1 = reParticipioPresente.Matches(readText_2);
-			MatchCollection mc2 = reGerundio.Matches(readText_2);
-			MatchCollection mc3 = reParticipioPassato.Matches(readText_2);
-			MatchCollection mc4 = reIo.Matches(readText_2);
-			MatchCollection mc5 = reTu.Matches(readText_2);
-			MatchCollection mc6 = reLui.Matches(readText_2);
-			MatchCollection mc7 = reNoi.Matches(readText_2);
-			MatchCollection mc8 = reVoi.Matches(readText_2);
-			MatchCollection mc9 = reLoro.Matches(readText_2);
-			m1 = reWarning.Match(readText_2);
-			m2 = reInfinitoSanma.Match(readText_2);
-			m3 = reInfinito.Match(readText_2);
+			MatchCollection mc1 = reParticipioPresente.Matches(readText);
+			MatchCollection mc2 = reGerundio.Matches(readText);
+			MatchCollection mc3 = reParticipioPassato.Matches(readText);
+			MatchCollection mc4 = reIo.Matches(readText);
+			MatchCollection mc5 = reTu.Matches(readText);
+			MatchCollection mc6 = reLui.Matches(readText);
+			MatchCollection mc7 = reNoi.Matches(readText);
+			MatchCollection mc8 = reVoi.Matches(readText);
+			MatchCollection mc9 = reLoro.Matches(readText);
+			m1 = reWarning.Match(readText);
+			m2 = reInfinitoSanma.Match(readText);
+			m3 = reInfinito.Match(readText);
 			if (m2.Success) { Ausiliare = m2.Groups[2].Value; Ausiliare = Ausiliare.Trim(); }	//助動詞
 			if (m3.Success) { Infinito = m3.Groups[2].Value; }	//不定詞
 			if (m1.Success) { Infinito = "***Warning!*** " + Infinito; }	//警告付きページの判定
