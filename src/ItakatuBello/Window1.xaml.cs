@@ -957,9 +957,9 @@ namespace ItakatuBello
 		{
 			int rowXInt;
 			int[] NumberFromTo;
-			int yL = 3;
+			int colX = 3;
 			string xR;
-			int xL = 1;
+			int rowX = 1;
 
 			bParticipio_presente = CheckBox_Participio_presente.IsChecked.Value;
 			bConj[(int)Inf["Participio presente"]] = bParticipio_presente;
@@ -996,8 +996,8 @@ namespace ItakatuBello
 				NumberFrom = NumberFromTo[0];
 				NumberTo = NumberFromTo[1];
 
-				yL = getRandom(NumberFrom, NumberTo);
-				xR = ExcelAutomation_GetCellValue_G(yL, xL);
+				colX = getRandom(NumberFrom, NumberTo);
+				xR = ExcelAutomation_GetCellValue_G(colX, rowX);
 			}
 			else
 			{
@@ -1012,12 +1012,12 @@ namespace ItakatuBello
 				if (NumberFrom == 1 && NumberTo == 1)
 				{
 					xR = "non ";
-					yL = 1;
+					colX = 1;
 				}
 				else if (NumberTo == 1)
 				{
 					xR = W1;
-					yL = NumberFrom;
+					colX = NumberFrom;
 				}
 				else
 				{
@@ -1028,15 +1028,15 @@ namespace ItakatuBello
 					NumberFromTo = preparation(NumberFrom, NumberTo);
 					NumberFrom = NumberFromTo[0];
 					NumberTo = NumberFromTo[1];
-					yL = getRandom(NumberFrom, NumberTo);
-					xR = ExcelAutomation_GetCellValue_G(yL, xL);
+					colX = getRandom(NumberFrom, NumberTo);
+					xR = ExcelAutomation_GetCellValue_G(colX, rowX);
 				}
 			}
-			Question_NumX = yL;
+			Question_NumX = colX;
 
 			//答えの格納
 			string ConjName = ExcelAutomation_GetCellValue_G(2, rowXInt);
-			ReadConj = ExcelAutomation_GetCellValue_G(yL, rowXInt);
+			ReadConj = ExcelAutomation_GetCellValue_G(colX, rowXInt);
 
 			//イタ活への転送
 			label0.Content = xR;
