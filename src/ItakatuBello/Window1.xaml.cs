@@ -955,7 +955,7 @@ namespace ItakatuBello
 		// ReadExcel時の処理
 		private void Question_G()
 		{
-			int rowXInt;
+			int rowY;
 			int[] NumberFromTo;
 			int colX = 3;
 			string xR;
@@ -977,11 +977,11 @@ namespace ItakatuBello
 			int Wloop = 0;
 			do
 			{
-				rowXInt = getRandom(1, InfRev.Count - 1);
+				rowY = getRandom(1, InfRev.Count - 1);
 				Wloop++;
-			} while (!bConj[rowXInt] && Wloop < int.MaxValue && Array.IndexOf(bConj, true) >= 0);
+			} while (!bConj[rowY] && Wloop < int.MaxValue && Array.IndexOf(bConj, true) >= 0);
 			
-			rowXInt = rowXInt + 2;
+			rowY = rowY + 2;
 
 
 			
@@ -1035,8 +1035,8 @@ namespace ItakatuBello
 			Question_NumX = colX;
 
 			//答えの格納
-			string ConjName = ExcelAutomation_GetCellValue_G(2, rowXInt);
-			ReadConj = ExcelAutomation_GetCellValue_G(colX, rowXInt);
+			string ConjName = ExcelAutomation_GetCellValue_G(2, rowY);
+			ReadConj = ExcelAutomation_GetCellValue_G(colX, rowY);
 
 			//イタ活への転送
 			label0.Content = xR;
