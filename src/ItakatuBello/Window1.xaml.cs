@@ -628,28 +628,28 @@ namespace ItakatuBello
 		
 		public void label0_MouseRightButtonDown(object sender, EventArgs eventArgs)
 		{
-			string[] Infinitos = new string[InfRev.Count];
+			string[] Conjs = new string[InfRev.Count];
 			for (int yL = 0; yL < InfRev.Count-1; ++yL)
 			{
 				if (bJaponese)
 				{
-					Infinitos[yL] = ExcelAutomation_GetCellValue_G(1, yL + 3) + " " + ExcelAutomation_GetCellValue_G(Question_NumX, yL + 3);
+					Conjs[yL] = ExcelAutomation_GetCellValue_G(1, yL + 3) + " " + ExcelAutomation_GetCellValue_G(Question_NumX, yL + 3);
 				}
 				else
 				{
-					string isX = ExcelAutomation_GetCellValue_G(2, yL + 3);
-					if (isX != "x")
+					string ConjName = ExcelAutomation_GetCellValue_G(2, yL + 3);
+					if (ConjName != "x")
 					{
-						Infinitos[yL] = isX + " " + ExcelAutomation_GetCellValue_G(Question_NumX, yL + 3);
+						Conjs[yL] = ConjName + " " + ExcelAutomation_GetCellValue_G(Question_NumX, yL + 3);
 					}
 					else
 					{
-						Infinitos[yL] = " ";
+						Conjs[yL] = " ";
 					}
 				}
 			}
 			
-			ListBox1.ItemsSource = Infinitos;
+			ListBox1.ItemsSource = Conjs;
 			ListBox1.Visibility = Visibility.Visible;    //リストボックスの表示
 		}
 		
