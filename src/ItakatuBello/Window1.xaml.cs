@@ -98,7 +98,7 @@ namespace ItakatuBello
 		private static int WriteFile_bufferSize = 1000;
 		private static byte[] WriteFile_buffer = new byte[WriteFile_bufferSize];
 
-		private static bool Flag = true;
+		private static bool SearchEnd_Flag = true;
 		private static bool FirstLoad_Flag = true;
 
 		private static bool bParticipio_presente;
@@ -880,10 +880,10 @@ namespace ItakatuBello
 			NumberFrom = int.Parse(WordNumFrom_comboBox.Text);
 			for (int i = NumberFrom; i < DicI.Length; i++)
 			{
-				while (!Flag) ;
+				while (!SearchEnd_Flag) ;
 				VerbSearch(DicI[i]);	//WebAPIに動詞の不定詞を渡し、活用ページを得る。
 				System.Media.SystemSounds.Beep.Play();
-				Flag = false;
+				SearchEnd_Flag = false;
 			}
 		}
 
@@ -1352,7 +1352,7 @@ namespace ItakatuBello
 				//取得できなかった動詞は飛ばして次の動詞へ進める
 				if (ex.Response != null) { ex.Response.Close(); }
 				NumberFrom++;
-				Flag = true;
+				SearchEnd_Flag = true;
 			}
 		}
 
@@ -1391,7 +1391,7 @@ namespace ItakatuBello
 			}
 			srmSaveFile.Close();
 
-			Flag = true;
+			SearchEnd_Flag = true;
 			NumberFrom++;
 		}
 
