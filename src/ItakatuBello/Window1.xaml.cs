@@ -1398,8 +1398,7 @@ namespace ItakatuBello
 		//単語リストのファイルを読み込み、配列に格納するメソッド。
 		public static void ReadDIC()
 		{
-			string[] lines = System.IO.File.ReadAllLines(pstrSaveFileDirName + "Ita_DIC.txt", System.Text.Encoding.GetEncoding(51932));
-			DicI = lines;
+			DicI = System.IO.File.ReadAllLines(pstrSaveFileDirName + "Ita_DIC.txt", System.Text.Encoding.GetEncoding(51932));
 		}
 
 		public static string GetExeAppPath()
@@ -1410,8 +1409,7 @@ namespace ItakatuBello
 				return "";
 			}
 			
-			string s = Path.GetDirectoryName(myAsm.Location);
-			return s;
+			return Path.GetDirectoryName(myAsm.Location);
 		}
 
 		//Excelの初期化　ブックを開き、シート"Sheet1"を取得する
