@@ -1550,54 +1550,24 @@ namespace ItakatuBello
 
 		public void CheckToRow()
 		{
-			int queryNumberX;
-			string queryWord;
 			for (int i = 0; i < bConj.Length; ++i)
 			{
 				bConj[i] = false;
 			}
-			queryWord = "Participio presente";
-			queryNumberX = (int)Inf[queryWord];
-			bConj[queryNumberX] = bParticipio_presente;
-
-			queryWord = "Gerundio";
-			queryNumberX = (int)Inf[queryWord];
-			bConj[queryNumberX] = bGerundio;
-
-			queryWord = "Participio passato";
-			queryNumberX = (int)Inf[queryWord];
-			bConj[queryNumberX] = bParticipio_passato;
-
-			queryWord = "Ausiliare";
-			queryNumberX = (int)Inf[queryWord];
-			bConj[queryNumberX] = bAusiliare;
+			bConj[(int)Inf["Participio presente"]] = bParticipio_presente;
+			bConj[(int)Inf["Gerundio"]] = bGerundio;
+			bConj[(int)Inf["Participio passato"]] = bParticipio_passato;
+			bConj[(int)Inf["Ausiliare"]] = bAusiliare;
 
 
 			for (int i = 0; i < ConjBase.Length; ++i)
 			{
-				queryWord = ConjBase[i]+" :Io";
-				queryNumberX = (int)Inf[queryWord];
-				bConj[queryNumberX] = bIo[i];
-
-				queryWord = ConjBase[i] + " :Tu";
-				queryNumberX = (int)Inf[queryWord];
-				bConj[queryNumberX] = bTu[i];
-
-				queryWord = ConjBase[i] + " :Lui";
-				queryNumberX = (int)Inf[queryWord];
-				bConj[queryNumberX] = bLui[i];
-
-				queryWord = ConjBase[i] + " :Noi";
-				queryNumberX = (int)Inf[queryWord];
-				bConj[queryNumberX] = bNoi[i];
-
-				queryWord = ConjBase[i] + " :Voi";
-				queryNumberX = (int)Inf[queryWord];
-				bConj[queryNumberX] = bVoi[i];
-
-				queryWord = ConjBase[i] + " :Loro";
-				queryNumberX = (int)Inf[queryWord];
-				bConj[queryNumberX] = bLoro[i];
+				bConj[(int)Inf[ConjBase[i]+" :Io"]] = bIo[i];
+				bConj[(int)Inf[ConjBase[i] + " :Tu"]] = bTu[i];
+				bConj[(int)Inf[ConjBase[i] + " :Lui"]] = bLui[i];
+				bConj[(int)Inf[ConjBase[i] + " :Noi"]] = bNoi[i];
+				bConj[(int)Inf[ConjBase[i] + " :Voi"]] = bVoi[i];
+				bConj[(int)Inf[ConjBase[i] + " :Loro"]] = bLoro[i];
 			}
 		}
 
