@@ -892,8 +892,7 @@ namespace ItakatuBello
 		{
 			NumberFrom = int.Parse(WordNumFrom_comboBox.Text);
 			{
-				string CFN = pstrGetFileName + NumberFrom + ".htm";
-				HTMLAnalize(CFN);
+				HTMLAnalize(pstrGetFileName + NumberFrom + ".htm");
 			}
 		}
 
@@ -1343,8 +1342,7 @@ namespace ItakatuBello
 			webreq = (HttpWebRequest)ar.AsyncState;
 			try
 			{
-				var webres = (HttpWebResponse)webreq.EndGetResponse(ar);
-				st = webres.GetResponseStream();
+				st = webreq.EndGetResponse(ar).GetResponseStream();
 				st.BeginRead(bufferData, 0, bufferData.Length, new AsyncCallback(ReadCallback), st);
 			}
 			catch (WebException ex)
